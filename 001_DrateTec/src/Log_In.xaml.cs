@@ -1,5 +1,4 @@
 using Android.Content;
-using Android.Widget;
 using Newtonsoft.Json;
 using DrateTec.Interface;
 using DrateTec.Models;

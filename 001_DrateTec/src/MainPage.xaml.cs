@@ -437,51 +437,51 @@ namespace DrateTec
             else if (isconnection == true){
 				if(App_Update == true)
 				{
-					Detail = new NavigationPage(new DrateTec.School_Software.App_Update()) { BarBackgroundColor = Color.FromHex("#004ead"), BarTextColor = Color.White };
+					Detail = new NavigationPage(new DrateTec.App_Update()) { BarBackgroundColor = Color.FromHex("#004ead"), BarTextColor = Color.White };
 				}
             }          
         }
 
         private void School_Notice(object sender, EventArgs e)
         {
-            Detail = new NavigationPage(new DrateTec.School_Software.Default()) { BarBackgroundColor = Color.FromHex("#004ead"), BarTextColor = Color.White};
+            Detail = new NavigationPage(new DrateTec.Default()) { BarBackgroundColor = Color.FromHex("#004ead"), BarTextColor = Color.White};
             IsPresented = false;
         }
 
         private void Log_In(object sender, EventArgs e)
         {
-            Detail = new NavigationPage(new DrateTec.School_Software.Students.Log_In()) { BarBackgroundColor = Color.FromHex("#004ead"), BarTextColor = Color.White };
+            Detail = new NavigationPage(new DrateTec.Log_In()) { BarBackgroundColor = Color.FromHex("#004ead"), BarTextColor = Color.White };
             IsPresented = false;
         }
         private void Teachers_Log_In(object sender, EventArgs e)
         {
-            Detail = new NavigationPage(new DrateTec.School_Software.Teachers.Teachers_Log_In()) { BarBackgroundColor = Color.FromHex("#004ead"), BarTextColor = Color.White };
+            Detail = new NavigationPage(new DrateTec.Teachers_Log_In()) { BarBackgroundColor = Color.FromHex("#004ead"), BarTextColor = Color.White };
             IsPresented = false;
         }
         private void Homework_Lesson_Planning(object sender, EventArgs e)
         {
-            Detail = new NavigationPage(new DrateTec.School_Software.Home_Work()) { BarBackgroundColor = Color.FromHex("#004ead"), BarTextColor = Color.White };
+            Detail = new NavigationPage(new DrateTec.Home_Work()) { BarBackgroundColor = Color.FromHex("#004ead"), BarTextColor = Color.White };
             IsPresented = false;
         }
         private void Exam_Time_Table(object sender, EventArgs e)
         {
-            Detail = new NavigationPage(new DrateTec.School_Software.Exam_Time_Table()) { BarBackgroundColor = Color.FromHex("#004ead"), BarTextColor = Color.White };
+            Detail = new NavigationPage(new DrateTec.Exam_Time_Table()) { BarBackgroundColor = Color.FromHex("#004ead"), BarTextColor = Color.White };
             IsPresented = false;
         }
         private void Principals_Desk(object sender, EventArgs e)
         {
-            Detail = new NavigationPage(new DrateTec.School_Software.Principals_Desk()) { BarBackgroundColor = Color.FromHex("#004ead"), BarTextColor = Color.White };
+            Detail = new NavigationPage(new DrateTec.Principals_Desk()) { BarBackgroundColor = Color.FromHex("#004ead"), BarTextColor = Color.White };
             IsPresented = false;
         }
         
         private void Event(object sender, EventArgs e)
         {
-            Detail = new NavigationPage(new DrateTec.School_Software.Event_Photo_Video()) { BarBackgroundColor = Color.FromHex("#004ead"), BarTextColor = Color.White };
+            Detail = new NavigationPage(new DrateTec.Event_Photo_Video()) { BarBackgroundColor = Color.FromHex("#004ead"), BarTextColor = Color.White };
             IsPresented = false;
         }
         private void Contact_Us(object sender, EventArgs e)
         {
-            Detail = new NavigationPage(new DrateTec.School_Software.Contact_Us()) { BarBackgroundColor = Color.FromHex("#004ead"), BarTextColor = Color.White };
+            Detail = new NavigationPage(new DrateTec.Contact_Us()) { BarBackgroundColor = Color.FromHex("#004ead"), BarTextColor = Color.White };
             IsPresented = false;
         }
 

@@ -1,11 +1,11 @@
 using Android.App;
 using Android.Content;
-using Android.Preferences;
 using Firebase;
 using Firebase.Iid;
 using Firebase.Messaging;
 using System;
 
+[assembly: Xamarin.Forms.Dependency(typeof(DrateTec.Droid.Firebase_Topic_Subscription_Service))]
 namespace DrateTec.Droid
 {
     /// <summary>

@@ -1,8 +1,5 @@
 using Android.App;
 using Android.Content.PM;
-using Android.Runtime;
-using Android.Views;
-using Android.Widget;
 using Android.OS;
 using Android.Content;
 using DrateTec.Droid;
@@ -11,17 +8,13 @@ using Firebase.Messaging;
 using Firebase.Iid;
 using Firebase;
 using Android;
-using Android.Preferences;
 using Android.Gms.Common;
 using Android.Util;
 using Xamarin.Forms.Platform.Android;
-using Android.Support.V4.Content;
 using Android.Support.V4.App;
 using Xamarin.Forms;
 using static Xamarin.Forms.Device;
 using Xamarin.Forms.StyleSheets;
-using Java.Lang;
-using Android.Content.Res;
 
 namespace DrateTec.Droid
 {

@@ -1,4 +1,3 @@
-using Android.Widget;
 using Xamarin.Forms;
 
 namespace DrateTec.App_Classes
