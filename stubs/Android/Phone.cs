@@ -22,7 +22,7 @@ namespace Android
         static long lastChange;
         static int requests;
 
-        // How long the screen must be still, with no web request under way, before WaitStill returns.
+        // How long the screen must be still before WaitStill returns.
         public static TimeSpan Quiet { get; set; } = TimeSpan.FromSeconds(1);
 
         static Phone()
@@ -99,13 +99,14 @@ namespace Android
             return navigation != null;
         }
 
-        // Waits until the screen has been still for Quiet with no web request under way, at most 20 s.
+        // Waits until the screen has been still for Quiet, with no web request under way and no work
+        // waiting for a thread, at most 20 s.
         public static void WaitStill()
         {
             var start = Clock.ElapsedMilliseconds;
             while (Clock.ElapsedMilliseconds < start + 20000)
             {
-                if (Volatile.Read(ref requests) <= 0 && Clock.ElapsedMilliseconds - Math.Max(start, Interlocked.Read(ref lastChange)) >= Quiet.TotalMilliseconds)
+                if (ThreadPool.PendingWorkItemCount == 0 && Volatile.Read(ref requests) <= 0 && Clock.ElapsedMilliseconds - Math.Max(start, Interlocked.Read(ref lastChange)) >= Quiet.TotalMilliseconds)
                     return;
                 Thread.Sleep(20);
             }
