@@ -35,7 +35,7 @@ namespace Firebase.Iid
         // The push service's part: a new token, then OnTokenRefresh of each registered service.
         public void RefreshToken()
         {
-            lock (this) token = null;
+            Forget();
             Android.Phone.StartServices<FirebaseInstanceIdService>("com.google.firebase.INSTANCE_ID_EVENT", service => service.OnTokenRefresh());
         }
 
