@@ -32,7 +32,7 @@ namespace DrateTec
                 String M = Xamarin.Forms.Application.Current.Properties["Mobile_No"].ToString();
                 String L1 = Xamarin.Forms.Application.Current.Properties["Logged_In"].ToString();
                 String L2 = Xamarin.Forms.Application.Current.Properties["Logged_In_Parents"].ToString();
-                WebView1.Source = "http://school-portal.example/School_Software/App/Default.aspx?General_Registration_No=" + G + "&Students_Name=" + S + "&Class=" + C + "&Division=" + D + "&Roll_No=" + R + "&Course_Name=" + CC + "&Password=" + P + "&Permenant_Student_ID=" + P2 + "&Bus_Number=" + B + "&SMS_Groups=" + SG + "&Mobile_No=" + M + "&Logged_In=" + L1 + "&Logged_In_Parents=" + L2;
+                WebView1.Source = "http://school-portal.example/School_Software/App/Default.aspx?General_Registration_No=" + G + "&Students_Name=" + S + "&Class=" + C + "&Division=" + D + "&Roll_No=" + R + "&Course_Name=" + CC + "&Password=" + Uri.EscapeDataString(P) + "&Permenant_Student_ID=" + P2 + "&Bus_Number=" + B + "&SMS_Groups=" + SG + "&Mobile_No=" + M + "&Logged_In=" + L1 + "&Logged_In_Parents=" + L2;
             }
             else if (Xamarin.Forms.Application.Current.Properties.ContainsKey("Logged_In_Teachers"))
             {
@@ -46,7 +46,7 @@ namespace DrateTec
                 String SG = Xamarin.Forms.Application.Current.Properties["Teachers_SMS_Groups"].ToString();
                 String L1 = Xamarin.Forms.Application.Current.Properties["Logged_In"].ToString();
                 String L2 = Xamarin.Forms.Application.Current.Properties["Logged_In_Teachers"].ToString();
-                WebView1.Source = "http://school-portal.example/School_Software/App/Default.aspx?Teachers_Mobile_No=" + M + "&Teachers_Password=" + P + "&Teachers_Role=" + R + "&Teachers_Access_To=" + AC + "&Teachers_Class_Division_Subjects=" + CDS + "&Teachers_Notify=" + N + "&Teachers_OTP=" + O + "&Teachers_SMS_Groups=" + SG + "&Logged_In=" + L1 + "&Logged_In_Teachers=" + L2;
+                WebView1.Source = "http://school-portal.example/School_Software/App/Default.aspx?Teachers_Mobile_No=" + M + "&Teachers_Password=" + Uri.EscapeDataString(P) + "&Teachers_Role=" + R + "&Teachers_Access_To=" + AC + "&Teachers_Class_Division_Subjects=" + CDS + "&Teachers_Notify=" + N + "&Teachers_OTP=" + Uri.EscapeDataString(O) + "&Teachers_SMS_Groups=" + SG + "&Logged_In=" + L1 + "&Logged_In_Teachers=" + L2;
 
             }
             else

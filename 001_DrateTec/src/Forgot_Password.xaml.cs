@@ -43,7 +43,7 @@ namespace DrateTec
             {
                 name = null;
             }
-            HttpClient httpClient = new HttpClient();
+            using HttpClient httpClient = new HttpClient();
             httpClient.Timeout =
 TimeSpan.FromSeconds(15);
             try

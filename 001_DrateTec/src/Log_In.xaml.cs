@@ -60,24 +60,24 @@ namespace DrateTec
                     try
                     {
                         ISharedPreferences updatedPreferences2 = Android.App.Application.Context.GetSharedPreferences("FirebaseID", FileCreationMode.Private);
-                        FirebaseID_Token = updatedPreferences2.GetString("FirebaseID", null);
+                        FirebaseID_Token = updatedPreferences2.GetString("FirebaseID", FirebaseID_Token);
                         Application.Current.Properties["FirebaseID_Xamarin_Forms"] = FirebaseID_Token;
                         await Application.Current.SavePropertiesAsync();
                     }
                     catch { }
                 }
-                HttpClient client = new HttpClient();
+                using HttpClient client = new HttpClient();
                 client.Timeout = TimeSpan.FromSeconds(15);            
                 try
                 {
                     string ie;
                     if (FirebaseID_Token == null)
                     {
-                        ie = await client.GetStringAsync("http://schoolapp.example/ParentsAppAPI/api/Log_In/Get_Parents_Log_In_Authentication/?Email_ID=" + TextBox1.Text + "&Password=" + TextBox2.Text + "&Firebase_ID=demo&SaveFirebase_ID=false");
+                        ie = await client.GetStringAsync("http://schoolapp.example/ParentsAppAPI/api/Log_In/Get_Parents_Log_In_Authentication/?Email_ID=" + TextBox1.Text + "&Password=" + Uri.EscapeDataString(TextBox2.Text) + "&Firebase_ID=demo&SaveFirebase_ID=false");
                     }
                     else
                     {
-                        ie = await client.GetStringAsync("http://schoolapp.example/ParentsAppAPI/api/Log_In/Get_Parents_Log_In_Authentication/?Email_ID=" + TextBox1.Text + "&Password=" + TextBox2.Text + "&Firebase_ID="+FirebaseID_Token+"&SaveFirebase_ID=true");
+                        ie = await client.GetStringAsync("http://schoolapp.example/ParentsAppAPI/api/Log_In/Get_Parents_Log_In_Authentication/?Email_ID=" + TextBox1.Text + "&Password=" + Uri.EscapeDataString(TextBox2.Text) + "&Firebase_ID="+FirebaseID_Token+"&SaveFirebase_ID=true");
                     }
                     ie = JsonConvert.DeserializeObject(ie).ToString();
        
@@ -92,8 +92,8 @@ namespace DrateTec
                         Application.Current.Properties["Course_Name"] = Students_Info[6].Replace(@"\", "").Replace("\"", "");
                         Application.Current.Properties["Password"] = Students_Info[7].Replace(@"\", "").Replace("\"", "");
                         Application.Current.Properties["Permenant_Student_ID"] = Students_Info[8].Replace(@"\", "").Replace("\"", "");
-                        Application.Current.Properties["Bus_Number"] = Students_Info[9].Replace(@"\", "").Replace("\"", "");
-                        Application.Current.Properties["SMS_Groups"] = Students_Info[10].Replace(@"\", "").Replace("\"", "").Replace("/", "");
+                        Application.Current.Properties["Bus_Number"] = Students_Info[9] = Students_Info[9].Replace(@"\", "").Replace("\"", "");
+                        Application.Current.Properties["SMS_Groups"] = Students_Info[10] = Students_Info[10].Replace(@"\", "").Replace("\"", "").Replace("/", "");
                         Application.Current.Properties["Mobile_No"] = TextBox1.Text;
                         Application.Current.Properties["Logged_In"] = "true";
                         Application.Current.Properties["Logged_In_Parents"] = "true";

@@ -163,7 +163,7 @@ namespace DrateTec
                     try
                     {
                         Android.Content.ISharedPreferences TFirebaseID = global::Android.App.Application.Context.GetSharedPreferences("FirebaseID", Android.Content.FileCreationMode.Private);
-                        FirebaseID_Token = TFirebaseID.GetString("FirebaseID", null);
+                        FirebaseID_Token = TFirebaseID.GetString("FirebaseID", FirebaseID_Token);
                         Application.Current.Properties["FirebaseID_Xamarin_Forms"] = FirebaseID_Token;
                         await Application.Current.SavePropertiesAsync();
                     }
@@ -216,11 +216,11 @@ namespace DrateTec
                         var stringParents = "";
                         if (FirebaseID_Token == null)
                         {
-                            stringParents = await ClientParents.GetStringAsync("http://school-api.example/SchoolAppAPI/api/Log_In/Get_Parents_Log_In_Authentication/" + "?Email_ID=" + Application.Current.Properties["Mobile_No"].ToString() + "&Password=" + Application.Current.Properties["Password"].ToString() + "&Firebase_ID=" + "demo" + "&SaveFirebase_ID=" + Save_FirebaseID_Token);
+                            stringParents = await ClientParents.GetStringAsync("http://school-api.example/SchoolAppAPI/api/Log_In/Get_Parents_Log_In_Authentication/" + "?Email_ID=" + Application.Current.Properties["Mobile_No"].ToString() + "&Password=" + Uri.EscapeDataString(Application.Current.Properties["Password"].ToString()) + "&Firebase_ID=" + "demo" + "&SaveFirebase_ID=" + Save_FirebaseID_Token);
                         }
                         else
                         {
-                            stringParents = await ClientParents.GetStringAsync("http://school-api.example/SchoolAppAPI/api/Log_In/Get_Parents_Log_In_Authentication/" + "?Email_ID=" + Application.Current.Properties["Mobile_No"].ToString() + "&Password=" + Application.Current.Properties["Password"].ToString() + "&Firebase_ID=" + FirebaseID_Token + "&SaveFirebase_ID=" + Save_FirebaseID_Token);
+                            stringParents = await ClientParents.GetStringAsync("http://school-api.example/SchoolAppAPI/api/Log_In/Get_Parents_Log_In_Authentication/" + "?Email_ID=" + Application.Current.Properties["Mobile_No"].ToString() + "&Password=" + Uri.EscapeDataString(Application.Current.Properties["Password"].ToString()) + "&Firebase_ID=" + FirebaseID_Token + "&SaveFirebase_ID=" + Save_FirebaseID_Token);
                         }
                         dynamic resultsParents = JsonConvert.DeserializeObject(stringParents);
                         if (resultsParents.ToString().ToString().Contains("Success"))
@@ -322,7 +322,7 @@ namespace DrateTec
                     }
                     catch
                     {
-
+                        Detail = new NavigationPage(new No_Internet()) { BarBackgroundColor = Color.FromHex("#004ead"), BarTextColor = Color.White };
                     }
                 }
 
@@ -337,11 +337,11 @@ namespace DrateTec
 
                         if (FirebaseID_Token == null)
                         {
-                            stringTeachersLogIn = await ClientTeachersLogIn.GetStringAsync("http://school-api.example/SchoolAppAPI/api/Log_In/Get_Teachers_Log_In_Authentication/" + "?Mobile_No=" + Application.Current.Properties["Teachers_Mobile_No"].ToString() + "&Password=" + Application.Current.Properties["Teachers_Password"].ToString() + "&Firebase_ID=" + "demo" + "&SaveFirebase_ID=" + Save_FirebaseID_Token);
+                            stringTeachersLogIn = await ClientTeachersLogIn.GetStringAsync("http://school-api.example/SchoolAppAPI/api/Log_In/Get_Teachers_Log_In_Authentication/" + "?Mobile_No=" + Application.Current.Properties["Teachers_Mobile_No"].ToString() + "&Password=" + Uri.EscapeDataString(Application.Current.Properties["Teachers_Password"].ToString()) + "&Firebase_ID=" + "demo" + "&SaveFirebase_ID=" + Save_FirebaseID_Token);
                         }
                         else
                         {
-                            stringTeachersLogIn = await ClientTeachersLogIn.GetStringAsync("http://school-api.example/SchoolAppAPI/api/Log_In/Get_Teachers_Log_In_Authentication/" + "?Mobile_No=" + Application.Current.Properties["Teachers_Mobile_No"].ToString() + "&Password=" + Application.Current.Properties["Teachers_Password"].ToString() + "&Firebase_ID=" + FirebaseID_Token + "&SaveFirebase_ID=" + Save_FirebaseID_Token);
+                            stringTeachersLogIn = await ClientTeachersLogIn.GetStringAsync("http://school-api.example/SchoolAppAPI/api/Log_In/Get_Teachers_Log_In_Authentication/" + "?Mobile_No=" + Application.Current.Properties["Teachers_Mobile_No"].ToString() + "&Password=" + Uri.EscapeDataString(Application.Current.Properties["Teachers_Password"].ToString()) + "&Firebase_ID=" + FirebaseID_Token + "&SaveFirebase_ID=" + Save_FirebaseID_Token);
                         }
 
                         dynamic resultsTeachersLogIn = JsonConvert.DeserializeObject(stringTeachersLogIn);
@@ -424,7 +424,7 @@ namespace DrateTec
                     }
                     catch
                     {
-
+                        Detail = new NavigationPage(new No_Internet()) { BarBackgroundColor = Color.FromHex("#004ead"), BarTextColor = Color.White };
                     }
                 }
             }

@@ -50,7 +50,7 @@ namespace DrateTec {
                 }
                 catch { }
 
-                var client = new HttpClient();
+                using var client = new HttpClient();
                 client.Timeout = TimeSpan.FromSeconds(15);
                 try
                 {

@@ -72,14 +72,14 @@ namespace DrateTec
                     try
                     {
                         ISharedPreferences _SharedPreferences_FirebaseID = Android.App.Application.Context.GetSharedPreferences("FirebaseID", FileCreationMode.Private);
-                        FirebaseID_Token = _SharedPreferences_FirebaseID.GetString("FirebaseID", null);
+                        FirebaseID_Token = _SharedPreferences_FirebaseID.GetString("FirebaseID", FirebaseID_Token);
                         Application.Current.Properties["FirebaseID_Xamarin_Forms"] = FirebaseID_Token;
                         await Application.Current.SavePropertiesAsync();
                     }
                     catch { }
                 }
 
-                HttpClient http_Client = new HttpClient
+                using HttpClient http_Client = new HttpClient
                 {
                     Timeout = TimeSpan.FromSeconds(15)
                 };
@@ -108,7 +108,7 @@ namespace DrateTec
                         Application.Current.Properties["Teachers_Class_Division_Subjects"] = Teachers_Info[5];
                         Application.Current.Properties["Teachers_Notify"] = Teachers_Info[6].Replace("\\", "").Replace("\"", "");
                         Application.Current.Properties["Teachers_OTP"] = Teachers_Info[7].Replace("\\", "").Replace("\"", "");
-                        Application.Current.Properties["Teachers_SMS_Groups"] = Teachers_Info[8].Replace("\\", "").Replace("\"", "").Replace("/", "");
+                        Application.Current.Properties["Teachers_SMS_Groups"] = Teachers_Info[8] = Teachers_Info[8].Replace("\\", "").Replace("\"", "").Replace("/", "");
 
                         Application.Current.Properties["Logged_In"] = "true";
                         Application.Current.Properties["Logged_In_Teachers"] = "true";

@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
 using Android;
 using Firebase.Iid;
 using Firebase.Messaging;
@@ -79,6 +81,20 @@ namespace DrateTec.Tests
         }
 
         [Fact]
+        public void Passwords_with_reserved_characters_log_in_and_stay_logged_in_after_the_reload()
+        {
+            Api.Data(SchoolApi.DefaultData.Replace("asha123", "as&ha+1#").Replace("teach456", "te&ach+4#"));
+            LogIn("Log In", "9876543210", "as&ha+1#");
+            Assert.EndsWith(StudentMenu, Phone.Screen);
+            Assert.Contains("&Password=as%26ha%2B1%23&", Phone.Screen);
+            Tap("Log Out");
+
+            LogIn("Teachers Log In", "8765432109", "te&ach+4#");
+            Assert.EndsWith(TeacherMenu, Phone.Screen);
+            Assert.Contains("&Teachers_Password=te%26ach%2B4%23&", Phone.Screen);
+        }
+
+        [Fact]
         public void Forgot_password_checks_the_number_and_shows_the_APIs_answer()
         {
             Launch();
@@ -147,6 +163,22 @@ namespace DrateTec.Tests
             Launch();
             Assert.Equal("\"OK\"", Validity(token));
             Assert.EndsWith(StudentMenu, Phone.Screen);
+        }
+
+        [Fact]
+        public void A_kept_log_in_that_cannot_be_checked_shows_No_Internet_and_stays_kept()
+        {
+            foreach (var (menuButton, mobile, password, call) in new[] { ("Log In", "9876543210", "asha123", "Parents_Log_In"), ("Teachers Log In", "8765432109", "teach456", "Teachers_Log_In") })
+            {
+                Phone.Reset();
+                HttpClient.DefaultProxy = new WebProxy(Api.Address);
+                LogIn(menuButton, mobile, password);
+                ApiDownFor(call);
+
+                Launch();
+                Assert.Equal("=== No Internet ===\nUnable to Connect. Please check your Internet Connection and then reopen the App.", Phone.Screen);
+                Assert.True(Xamarin.Forms.Application.Current.Properties.ContainsKey("Logged_In"));
+            }
         }
 
         [Fact]

@@ -76,6 +76,18 @@ namespace DrateTec.Tests
 
         protected static void ApiDown() => HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:1");
 
+        // Only the API calls whose path holds this name cannot connect.
+        protected void ApiDownFor(string call) => HttpClient.DefaultProxy = new CallProxy(call, Api.Address);
+
+        sealed class CallProxy : IWebProxy
+        {
+            readonly string call, address;
+            public CallProxy(string call, string address) { this.call = call; this.address = address; }
+            public ICredentials Credentials { get; set; }
+            public Uri GetProxy(Uri destination) => new Uri(destination.AbsolutePath.Contains(call) ? "http://127.0.0.1:1" : address);
+            public bool IsBypassed(Uri host) => false;
+        }
+
         protected static void Launch()
         {
             Phone.Launch<MainActivity>();

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 
 namespace DrateTec.Models
@@ -11,10 +12,10 @@ namespace DrateTec.Models
         {
             try
             {
-                // Null, empty, non-numeric or out-of-range text throws, which returns false.
-                Decimal dec = Decimal.Parse(tv);
+                // Null, empty, non-numeric (spaces and group separators included) or out-of-range text throws, which returns false.
+                Decimal dec = Decimal.Parse(tv, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture);
                 // Decimal keeps trailing zeros, so "5.0" is rejected as well as "-5".
-                if (dec.ToString().Contains(".") || dec.ToString().Contains("-"))
+                if (dec.ToString(CultureInfo.InvariantCulture).Contains(".") || dec.ToString(CultureInfo.InvariantCulture).Contains("-"))
                     return false;
             }
             catch (Exception)
