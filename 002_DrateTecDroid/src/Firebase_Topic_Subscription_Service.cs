@@ -21,7 +21,7 @@ namespace DrateTec.Droid
         // file; the token may be null if the instance has none yet.
         public override void OnTokenRefresh()
         {
-            FirebaseApp.InitializeApp(this);
+            FirebaseApp.InitializeApp(Application.Context);
             //Get the current token
             var refreshedToken = FirebaseInstanceId.Instance.Token;
 
@@ -58,7 +58,7 @@ namespace DrateTec.Droid
             {//if still empty try re-appnitializing Firebase
                 try
                 {
-                    FirebaseApp.InitializeApp(this);
+                    FirebaseApp.InitializeApp(Application.Context);
                 }
                 catch { }
                 try

@@ -160,12 +160,12 @@ namespace DrateTec.Droid
         }
 
         /// <summary>
-        /// Throws if data is null, for example when the started activity returns without a result
-        /// intent.
+        /// data is null when the started activity returns without a result intent, for example when
+        /// it is cancelled.
         /// </summary>
         protected override void OnActivityResult(int requestCode, Android.App.Result resultCode, Intent data)
         {
-            var result = data.GetStringExtra("response");
+            var result = data?.GetStringExtra("response");
         }
     }
 }
