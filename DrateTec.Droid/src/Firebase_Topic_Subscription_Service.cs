@@ -129,13 +129,13 @@ namespace DrateTec.Droid
             editor.PutString("Topic_Subscription_SMS_Group", SMS_Groups);
             editor.Commit();
             //Subscribe to Firebase Topic of each SMS Group
-            for (int TOPIC = 0; TOPIC < Topic.Length; TOPIC++)
+            for (int i = 0; i < Topic.Length; i++)
             {
                 // The first failing topic returns false at once; topics earlier in the array
                 // remain subscribed and later ones are skipped.
                 try
                 {//Firebase Pub/Sub
-                    FirebaseMessaging.Instance.SubscribeToTopic(Topic[TOPIC].Replace(" ", ""));//Topics can only contain letters, numbers and hyphens
+                    FirebaseMessaging.Instance.SubscribeToTopic(Topic[i].Replace(" ", ""));//Topics can only contain letters, numbers and hyphens
                 }
                 catch (Exception)
                 { return false; }

@@ -82,14 +82,14 @@ namespace DrateTec.Droid
             //2.Subscribe to Firebase PubSubb Topics
 
             //2.a. School topic:
-            Firebase_Topic_Subscription_Service FIREBASE_TOPIC = new Firebase_Topic_Subscription_Service();
+            Firebase_Topic_Subscription_Service Firebase_Topic_Service = new Firebase_Topic_Subscription_Service();
             // Both checks test the local value, which the calls below do not update, so when it is
             // still short both fallbacks run.
             if (refreshedToken == null || refreshedToken.Length < 20)
             {
                 try
                 {
-                    FIREBASE_TOPIC.OnTokenRefresh();
+                    Firebase_Topic_Service.OnTokenRefresh();
                 }
                 catch { }
             }
@@ -98,7 +98,7 @@ namespace DrateTec.Droid
             {
                 try
                 {
-                    FIREBASE_TOPIC.Get_Firebase_ID();
+                    Firebase_Topic_Service.Get_Firebase_ID();
                 }
                 catch { }
             }
@@ -106,7 +106,7 @@ namespace DrateTec.Droid
             try
             {
                 // The school topic is subscribed on every start, whether or not a token was found.
-                FIREBASE_TOPIC.Firebase_Topic_Subscription_School();
+                Firebase_Topic_Service.Firebase_Topic_Subscription_School();
             }
             catch { }
 

@@ -16,8 +16,8 @@ namespace DrateTec
         private async void Send_Password_Clicked(object sender, EventArgs args)
         {
             ActivityIndicator1.IsVisible = true;
-            Validator x = new Validator();
-            string name;
+            Validator obj_Validator = new Validator();
+            string Firebase_ID;
             if (TextBox1.Text == null)
             {
                 ActivityIndicator1.IsVisible = false;
@@ -29,7 +29,7 @@ namespace DrateTec
                 ActivityIndicator1.IsVisible = false;
                 await DisplayAlert("Invalid Login Details", "All Field are compulsore", "Ok"); return;
             }
-            else if (!x.valiate_mobile_number(TextBox1.Text))
+            else if (!obj_Validator.valiate_mobile_number(TextBox1.Text))
             {
                 ActivityIndicator1.IsVisible = false;
                 await DisplayAlert("Invalid Login Details", "Invalid Mobile Number", "Ok"); return;
@@ -37,29 +37,29 @@ namespace DrateTec
             try
             {
                 var prefs = Android.App.Application.Context.GetSharedPreferences("FirebaseID", Android.Content.FileCreationMode.Private);
-                name = prefs.GetString("FirebaseID", null);
+                Firebase_ID = prefs.GetString("FirebaseID", null);
             }
             catch
             {
-                name = null;
+                Firebase_ID = null;
             }
             using HttpClient httpClient = new HttpClient();
             httpClient.Timeout =
 TimeSpan.FromSeconds(15);
             try
             {
-                string content_1 = "";
-                if (name == null)
+                string response = "";
+                if (Firebase_ID == null)
                 {
-                    content_1 = await httpClient.GetStringAsync("http://portal.example/SchoolAppAPI/api/Log_In/Send_Password?Email_ID=" + TextBox1.Text + "&Firebase_ID=demo");
+                    response = await httpClient.GetStringAsync("http://portal.example/SchoolAppAPI/api/Log_In/Send_Password?Email_ID=" + TextBox1.Text + "&Firebase_ID=demo");
                 }
                 else
                 {
-                    content_1 = await httpClient.GetStringAsync("http://portal.example/SchoolAppAPI/api/Log_In/Send_Password?Email_ID=" + TextBox1.Text + "&Firebase_ID=" + name);
+                    response = await httpClient.GetStringAsync("http://portal.example/SchoolAppAPI/api/Log_In/Send_Password?Email_ID=" + TextBox1.Text + "&Firebase_ID=" + Firebase_ID);
                 }
-                content_1 = JsonConvert.DeserializeObject(content_1).ToString();
+                response = JsonConvert.DeserializeObject(response).ToString();
                 ActivityIndicator1.IsVisible = false;
-                await DisplayAlert("Forgot Password", content_1, "Ok");
+                await DisplayAlert("Forgot Password", response, "Ok");
                 return;
             }
             catch

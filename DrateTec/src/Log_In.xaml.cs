@@ -45,8 +45,8 @@ namespace DrateTec
             {
                 try
                 {
-                    ISharedPreferences updatedPreferences1 = Android.App.Application.Context.GetSharedPreferences("FirebaseID", FileCreationMode.Private);
-                    FirebaseID_Token = updatedPreferences1.GetString("FirebaseID", null);
+                    ISharedPreferences SharedPreferences_FirebaseID = Android.App.Application.Context.GetSharedPreferences("FirebaseID", FileCreationMode.Private);
+                    FirebaseID_Token = SharedPreferences_FirebaseID.GetString("FirebaseID", null);
                     Application.Current.Properties["FirebaseID_Xamarin_Forms"] = FirebaseID_Token;
                     await Application.Current.SavePropertiesAsync();
                 }
@@ -59,8 +59,8 @@ namespace DrateTec
                 {
                     try
                     {
-                        ISharedPreferences updatedPreferences2 = Android.App.Application.Context.GetSharedPreferences("FirebaseID", FileCreationMode.Private);
-                        FirebaseID_Token = updatedPreferences2.GetString("FirebaseID", FirebaseID_Token);
+                        ISharedPreferences SharedPreferences_FirebaseID = Android.App.Application.Context.GetSharedPreferences("FirebaseID", FileCreationMode.Private);
+                        FirebaseID_Token = SharedPreferences_FirebaseID.GetString("FirebaseID", FirebaseID_Token);
                         Application.Current.Properties["FirebaseID_Xamarin_Forms"] = FirebaseID_Token;
                         await Application.Current.SavePropertiesAsync();
                     }
@@ -70,20 +70,20 @@ namespace DrateTec
                 client.Timeout = TimeSpan.FromSeconds(15);            
                 try
                 {
-                    string ie;
+                    string result;
                     if (FirebaseID_Token == null)
                     {
-                        ie = await client.GetStringAsync("http://schoolapp.example/ParentsAppAPI/api/Log_In/Get_Parents_Log_In_Authentication/?Email_ID=" + TextBox1.Text + "&Password=" + Uri.EscapeDataString(TextBox2.Text) + "&Firebase_ID=demo&SaveFirebase_ID=false");
+                        result = await client.GetStringAsync("http://schoolapp.example/ParentsAppAPI/api/Log_In/Get_Parents_Log_In_Authentication/?Email_ID=" + TextBox1.Text + "&Password=" + Uri.EscapeDataString(TextBox2.Text) + "&Firebase_ID=demo&SaveFirebase_ID=false");
                     }
                     else
                     {
-                        ie = await client.GetStringAsync("http://schoolapp.example/ParentsAppAPI/api/Log_In/Get_Parents_Log_In_Authentication/?Email_ID=" + TextBox1.Text + "&Password=" + Uri.EscapeDataString(TextBox2.Text) + "&Firebase_ID="+FirebaseID_Token+"&SaveFirebase_ID=true");
+                        result = await client.GetStringAsync("http://schoolapp.example/ParentsAppAPI/api/Log_In/Get_Parents_Log_In_Authentication/?Email_ID=" + TextBox1.Text + "&Password=" + Uri.EscapeDataString(TextBox2.Text) + "&Firebase_ID="+FirebaseID_Token+"&SaveFirebase_ID=true");
                     }
-                    ie = JsonConvert.DeserializeObject(ie).ToString();
+                    result = JsonConvert.DeserializeObject(result).ToString();
        
-                    if (ie.Contains("Success"))
+                    if (result.Contains("Success"))
                     {
-                        Students_Info = ie.Split(new string[] { "?%" }, StringSplitOptions.None);
+                        Students_Info = result.Split(new string[] { "?%" }, StringSplitOptions.None);
                         Application.Current.Properties["General_Registration_No"] = Students_Info[1];
                         Application.Current.Properties["Students_Name"] = Students_Info[2];
                         Application.Current.Properties["Class"] = Students_Info[3];
@@ -104,7 +104,7 @@ namespace DrateTec
                     else
                     {
                         ActivityIndicator1.IsVisible = false;
-                        await DisplayAlert("Invalid Log In Details.", ie, "Ok");
+                        await DisplayAlert("Invalid Log In Details.", result, "Ok");
                     }
                 }
                 catch { ActivityIndicator1.IsVisible = false; await DisplayAlert("Unable to connect.", "Unable to connect. Please check your internet connection.", "Ok"); }
