@@ -137,7 +137,7 @@ namespace DrateTec
                     {
                         string fstring = await Client_FTV.GetStringAsync("http://school-api.example/SchoolAppAPI/api/Log_In/Get_Check_Firebase_Token_Validity_Dry_Run_for_App/" + "?Firebase_ID=" + FirebaseID_Token);
                         dynamic results_FTV = JsonConvert.DeserializeObject(fstring);
-                        if (!results_FTV.ToString().ToString().Contains("OK"))
+                        if (!results_FTV.ToString().Contains("OK"))
                         {
                             /// Firebase - Get Device Firebase Token
                             Save_FirebaseID_Token = "true";
@@ -223,7 +223,7 @@ namespace DrateTec
                             stringParents = await ClientParents.GetStringAsync("http://school-api.example/SchoolAppAPI/api/Log_In/Get_Parents_Log_In_Authentication/" + "?Email_ID=" + Application.Current.Properties["Mobile_No"].ToString() + "&Password=" + Uri.EscapeDataString(Application.Current.Properties["Password"].ToString()) + "&Firebase_ID=" + FirebaseID_Token + "&SaveFirebase_ID=" + Save_FirebaseID_Token);
                         }
                         dynamic resultsParents = JsonConvert.DeserializeObject(stringParents);
-                        if (resultsParents.ToString().ToString().Contains("Success"))
+                        if (resultsParents.ToString().Contains("Success"))
                         {
                             logged_in_split = resultsParents.ToString().Split(new String[] { "?%" }, StringSplitOptions.None);
                             Application.Current.Properties["General_Registration_No"] = logged_in_split[1];
@@ -236,7 +236,6 @@ namespace DrateTec
                             Application.Current.Properties["Permenant_Student_ID"] = logged_in_split[8].Replace("\\", "").Replace("\"", "");
                             Application.Current.Properties["Bus_Number"] = logged_in_split[9].Replace("\\", "").Replace("\"", "");
                             Application.Current.Properties["SMS_Groups"] = logged_in_split[10].Replace("\\", "").Replace("\"", "").Replace("/", "");
-                            Application.Current.Properties["Mobile_No"] = Application.Current.Properties["Mobile_No"];
                             Application.Current.Properties["Logged_In"] = "true";
                             Application.Current.Properties["Logged_In_Parents"] = "true";
                             Application.Current.Properties["FirebaseID_Xamarin_Forms"] = FirebaseID_Token;
@@ -345,7 +344,7 @@ namespace DrateTec
                         }
 
                         dynamic resultsTeachersLogIn = JsonConvert.DeserializeObject(stringTeachersLogIn);
-                        if (resultsTeachersLogIn.ToString().ToString().Contains("Success"))
+                        if (resultsTeachersLogIn.ToString().Contains("Success"))
                         {
                             logged_in_teachers_split = resultsTeachersLogIn.ToString().Split(new String[] { "?%" }, StringSplitOptions.None);
                             Application.Current.Properties["Teachers_Mobile_No"] = logged_in_teachers_split[1];

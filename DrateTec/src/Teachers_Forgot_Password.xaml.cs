@@ -8,11 +8,11 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace DrateTec {
-    [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-    public partial class Teachers_Forgot_Password : global::Xamarin.Forms.ContentPage {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class Teachers_Forgot_Password : ContentPage {
         
         public Teachers_Forgot_Password() {
-            this.InitializeComponent();
+            InitializeComponent();
         }
         
         //When clicking the Send Password button. This will request the server to send the updated password
@@ -56,11 +56,11 @@ namespace DrateTec {
                 {
                     var response = "";
                     if (Firebase_ID == null)
-                        response = await client.GetStringAsync($"http://school-api.example/SchoolAppAPI/api/Log_In/Teachers_Send_Password?" +
-                            $"Mobile_No=" + TextBox1.Text + "&Firebase_ID=demo");
+                        response = await client.GetStringAsync("http://school-api.example/SchoolAppAPI/api/Log_In/Teachers_Send_Password?" +
+                            "Mobile_No=" + TextBox1.Text + "&Firebase_ID=demo");
                     else
-                        response = await client.GetStringAsync($"http://school-api.example/SchoolAppAPI/api/Log_In/Teachers_Send_Password?" +
-                            $"Mobile_No=" + TextBox1.Text + "&Firebase_ID=" + Firebase_ID);
+                        response = await client.GetStringAsync("http://school-api.example/SchoolAppAPI/api/Log_In/Teachers_Send_Password?" +
+                            "Mobile_No=" + TextBox1.Text + "&Firebase_ID=" + Firebase_ID);
 
                     response = Newtonsoft.Json.JsonConvert.DeserializeObject(response).ToString();
 

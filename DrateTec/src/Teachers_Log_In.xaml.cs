@@ -122,9 +122,8 @@ namespace DrateTec
                         await DisplayAlert("Invalid Log In Details.",result,"Ok");
                     }
                 }
-                catch(Exception e)
+                catch
                 {
-                    e.ToString();
                     ActivityIndicator1.IsVisible = false;
                     await DisplayAlert("Unable to connect.", "Unable to connect. Please check your internet connection.", "Ok");
                 }
